@@ -35,10 +35,6 @@ namespace devcon
             {
                 Console.WriteLine(Update(devices, args[1], args[2]));
             }
-            else
-            {
-                Console.WriteLine("devcon failed: only \"find <id>\" and \"update <inf> <id>\" are known.");
-            }
         }
 
         static string HardwareId(string device)
