@@ -493,8 +493,17 @@ namespace DriverSetup
                 // start is attempted even if the registry write failed.
                 SetServiceStartMode(ServiceName, 2);
                 // ctrl is non-null here because IsServerExist was set together with it. Start does
-                // not wait for the Running state.
-                ctrl.Start();
+                // not wait for the Running state, and throws when the service cannot be opened or
+                // started, e.g. without administrator rights.
+                try
+                { ctrl.Start(); }
+                catch (Exception exc)
+                {
+                    if (systemlanguage.IndexOf("zh-CN") != -1)
+                    { MessageBox.Show("系统服务“Print Spooler”启动失败！\n\n失败信息：" + exc.Message + "\n\n请尝试关闭本程序，再右键单击，选择“以管理员身份运行”。", "系统服务启动失败：Print Spooler", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                    else
+                    { MessageBox.Show("\"Print Spooler\" service could not be started!\n\nerror message:" + exc.Message + "\n\nplease run as administrator.", "service not started", MessageBoxButtons.OK, MessageBoxIcon.Error); }
+                }
             }
 
         }

@@ -1,7 +1,7 @@
 // Stand-in for the Windows Service Control Manager, for machines that have none (Mono on Linux).
 // Only what DriverSetup calls. The service table is the text file services.txt in the working
 // directory, one service a line: its name and its state, e.g. "Spooler Running". No file means no
-// services.
+// services. A read-only file stands for a caller without administrator rights: Start is refused.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +46,8 @@ namespace System.ServiceProcess
         /// </summary>
         public void Start()
         {
+            if ((File.GetAttributes(table_file) & FileAttributes.ReadOnly) != 0)
+            { throw new InvalidOperationException("Cannot open " + ServiceName + " service: access is denied."); }
             string[] lines = File.ReadAllLines(table_file);
             for (int i = 0; i < lines.Length; i++)
             {

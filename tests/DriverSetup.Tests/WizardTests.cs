@@ -98,6 +98,18 @@ namespace DriverSetup.Tests
             }
         }
 
+        [Fact]
+        public void Spooler_StartRefusedWithoutRightsShowsTheErrorAndStaysOpen()
+        {
+            using (Wizard w = new Wizard("Spooler Stopped"))
+            {
+                File.SetAttributes("services.txt", FileAttributes.ReadOnly);
+                w.Run("en-US", f => f.Visible);
+                Assert.Equal(2, w.Messages.Count);
+                Assert.Matches(@"^service not started\|(.|\n)*error message:Cannot open Spooler service", w.Messages[1]);
+            }
+        }
+
         // J5
         [Fact]
         public void Exit_ClosesTheWizard()
