@@ -44,7 +44,7 @@ namespace DriverSetup
                             systemname = "Windows 95";
                             break;
                         case 10:
-                            if (objOSInfo.Version.Revision.ToString() == "2222A ")
+                            if (objOSInfo.Version.Build == 2222)
                             { systemname = "Windows 98 SE"; }
                             else
                             { systemname = "Windows 98"; }
@@ -299,6 +299,8 @@ namespace DriverSetup
                 //启动程序
                 pp.Start();
                 string strResult = pp.StandardOutput.ReadToEnd();
+                pp.WaitForExit();
+                pp.Close();
                 return strResult;
             }
             catch (Exception msg)
