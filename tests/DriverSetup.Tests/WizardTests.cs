@@ -27,7 +27,6 @@ namespace DriverSetup.Tests
             return true;
         }
 
-        // J1, J2
         [Fact]
         public void Open_ShowsEnglishTextsForThePrinterOfDriverSetupDat()
         {
@@ -84,7 +83,6 @@ namespace DriverSetup.Tests
             }
         }
 
-        // J2
         [Fact]
         public void Spooler_StoppedIsSetToAutomaticAndStarted()
         {
@@ -110,7 +108,6 @@ namespace DriverSetup.Tests
             }
         }
 
-        // J5
         [Fact]
         public void Exit_ClosesTheWizard()
         {
@@ -125,7 +122,6 @@ namespace DriverSetup.Tests
             }
         }
 
-        // J3
         [Fact]
         public void Next_NoDeviceAttachedSaysPrinterNotFound()
         {
@@ -169,7 +165,6 @@ namespace DriverSetup.Tests
             }
         }
 
-        // J4
         [Theory]
         [InlineData("en-US", 1, "CYDANEX USB driver is installed successfully.", "Finished")]
         [InlineData("zh-CN", 2, "CYDANEX 驱动安装成功!", "安装已完成")]
